@@ -17,10 +17,10 @@ public class BlockManager : MonoBehaviour {
 
     public void RegisterHit(float damageHit)
     {
-        // Hits closer together than 0.5 s are ignored, yet lastHitTime is still updated, so
-        // holding the attack steadily never lands a second hit.
+        // Hits closer together than 0.5 s are ignored; only a hit that is taken restarts that time.
         if (lastHitTime + hitTimeHold < Time.time)
         {
+            lastHitTime = Time.time;
             healthUI.gameObject.SetActive(true);
             // Each hit costs damageHit + 1. For example, damageHit 2 removes 3 points, so two hits
             // break a block.
@@ -45,7 +45,6 @@ public class BlockManager : MonoBehaviour {
             }
             Invoke("Heal", 2f);
         }
-        lastHitTime = Time.time;
     }
 
     public void ChangeAmountBlocks()

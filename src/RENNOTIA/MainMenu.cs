@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace RENNOTIA
@@ -66,6 +67,15 @@ namespace RENNOTIA
 
             langImage.sprite = langSprites[langId];
             langImageMini.sprite = langSprites[langId];
+        }
+
+        /// <summary>
+        /// The play buttons: new game (false) or continue the save (true).
+        /// </summary>
+        public void Play(bool isLoad)
+        {
+            SaveLoad.isLoad = isLoad;
+            SceneManager.LoadScene("Game");
         }
 
         public void OpenURL(string url)
