@@ -340,11 +340,13 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (Behaviour b in Behaviours().Where(b => !b.started))
-            {
-                b.started = true;
-                Call(b, "Start");
-            }
+            // Objects made in a Start start in the same frame.
+            for (List<Behaviour> fresh; (fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0;)
+                foreach (Behaviour b in fresh)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
             foreach (Behaviour b in Behaviours().Where(b => b.started)) Call(b, "Update");
             Triggers();
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToList())
