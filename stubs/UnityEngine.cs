@@ -352,7 +352,7 @@ namespace UnityEngine
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToList())
             {
                 invokes.Remove(i);
-                if (!i.owner.destroyed) Call(i.owner, i.method);
+                Call(i.owner, i.method);
             }
             foreach (var r in routines.Where(r => r.frame < frame && r.time <= Time.time).ToList())
             {
@@ -372,11 +372,9 @@ namespace UnityEngine
 
         static bool Alive(Component c) => !c.destroyed && c.gameObject.activeInHierarchy;
 
-        static List<Behaviour> Behaviours() =>
-            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().Where(b => b.enabled).ToList();
+        static List<Behaviour> Behaviours() => Object.FindObjectsOfType<Behaviour>().Where(b => b.enabled).ToList();
 
-        internal static IEnumerable<Collider> Colliders() =>
-            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled);
+        internal static IEnumerable<Collider> Colliders() => Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
 
         static void Call(Component target, string name, params object[] args)
         {
