@@ -12,6 +12,9 @@ public class BoxSystem : MonoBehaviour {
     public Text[] itemsNum;
     public Sprite[] blockSprites;
 
+    // The box that OpenVisibleBox found, or null; AddBlocks empties it.
+    BoxScript openBox;
+
     public void Start()
     {
         // Scatters 20 boxes by dropping rays onto random points within x -400..80 and z -400..200.
@@ -81,16 +84,10 @@ public class BoxSystem : MonoBehaviour {
         // Refreshes the counter for the selected block, since its count may have grown.
         curBlock.text = LandscapeSystem.amountBlocks[landSystem.numBlock].ToString();
 
-        GameObject player = GameObject.FindGameObjectWithTag("Player");
-        PlayerScript playSc = player.transform.GetChild(0).gameObject.GetComponent<PlayerScript>();
-        RaycastHit hit;
-        Ray ray = playSc.mainCamera.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2));
-
-        // Re-aims from the screen centre to find the box. If the player turned away, nothing is
-        // cleared, and the box can be looted again.
-        if (Physics.Raycast(ray, out hit, 4) && hit.collider.tag == "Box")
+        // Empties the box that was opened, even if the player has turned away from it since.
+        if (openBox != null)
         {
-            BoxScript bs = hit.collider.gameObject.GetComponent<BoxScript>();
+            BoxScript bs = openBox;
 
             for (int i = 0; i <= 5; i++)
             {
@@ -104,8 +101,8 @@ public class BoxSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows the contents of the box under the crosshair within 4 units. All slots are hidden first
-    /// so an empty box shows nothing.
+    /// Shows the contents of the box under the crosshair within 4 units. All slots are hidden and
+    /// set to "0" first so an empty box shows nothing and leaves nothing for AddBlocks.
     /// </summary>
     public void OpenVisibleBox()
     {
@@ -117,7 +114,9 @@ public class BoxSystem : MonoBehaviour {
         foreach (Text texts in itemsNum)
         {
             texts.enabled = false;
+            texts.text = "0";
         }
+        openBox = null;
 
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         Collider playCol = player.GetComponent<Collider>();
@@ -130,6 +129,7 @@ public class BoxSystem : MonoBehaviour {
         if (Physics.Raycast(ray, out hit, 4) && hit.collider.tag == "Box")
         {
             BoxScript bs = hit.collider.gameObject.GetComponent<BoxScript>();
+            openBox = bs;
 
             // The panel needs at least as many image and text slots as the box has (six).
             for (int i = 0; i < bs.nums.Length; i++)
