@@ -33,7 +33,7 @@ public class ReceptManager : MonoBehaviour
             int amountY = LandscapeSystem.amountBlocks[(int)recipe[i].y];
             int amountZ = LandscapeSystem.amountBlocks[(int)recipe[i].z];
 
-            if (amountX >= (int)numOfItems[i].x && amountY >= (int)numOfItems[i].y && amountZ >= (int)numOfItems[i].z)
+            if (amountX >= Cost(i, recipe[i].x) && amountY >= Cost(i, recipe[i].y) && amountZ >= Cost(i, recipe[i].z))
             {
                 buttons[i].transform.GetChild(0).GetComponent<Image>().color = new Color(0f, 0.8f, 0f, 0.8f);
             }
@@ -59,9 +59,10 @@ public class ReceptManager : MonoBehaviour
         int tempX = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].x];
         int tempY = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].y];
         int tempZ = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].z];
-        // Each block type is checked on its own. With recipe (2,2,3) and costs (3,3,1), three
-        // blocks of type 2 pass the check even though six are spent.
-        if (tempX >= blocksAmountX && tempY >= blocksAmountY && tempZ >= blocksAmountZ)
+        // A block type that fills several slots must cover their costs together: recipe (2,2,3)
+        // with costs (3,3,1) needs six blocks of type 2.
+        if (tempX >= Cost(numRecipe, recipe[numRecipe].x) && tempY >= Cost(numRecipe, recipe[numRecipe].y)
+            && tempZ >= Cost(numRecipe, recipe[numRecipe].z))
         {
             craftButton.interactable = true;
         }
@@ -69,6 +70,13 @@ public class ReceptManager : MonoBehaviour
         {
             craftButton.interactable = false;
         }
+    }
+
+    // What recipe i costs in all of one block type, over every slot that holds that type.
+    int Cost(int i, float type)
+    {
+        return (recipe[i].x == type ? (int)numOfItems[i].x : 0) + (recipe[i].y == type ? (int)numOfItems[i].y : 0)
+            + (recipe[i].z == type ? (int)numOfItems[i].z : 0);
     }
 
     public void Craft()
@@ -98,6 +106,7 @@ public class ReceptManager : MonoBehaviour
 
     private IEnumerator FadeText()
     {
+        int crafted = numRecipe;
         craftText.gameObject.transform.parent.gameObject.SetActive(true);
         for (int i = 0; i < 20; i++)
         {
@@ -109,13 +118,12 @@ public class ReceptManager : MonoBehaviour
         yield return new WaitForSeconds(1f);
         craftText.gameObject.transform.parent.gameObject.SetActive(false);
 
-        // The mission hooks read numRecipe after the fade, so a new selection made during it
-        // changes which hook fires.
-        if (numRecipe == 0)
+        // The mission hooks use the recipe crafted, even if another was selected during the fade.
+        if (crafted == 0)
         {
             MissionManager.Instance.MissionAction(2);
         }
-        if (numRecipe == 8)
+        if (crafted == 8)
         {
             MissionManager.Instance.MissionAction(8);
         }
