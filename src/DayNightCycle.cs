@@ -44,17 +44,16 @@ public class DayNightCycle : MonoBehaviour {
 		if (timer <= 0) {
 			Ray mainTest = mainCamera.ScreenPointToRay (new Vector2 (Screen.width / 2, Screen.height / 2));
 			RaycastHit mainHit;
-			if (Physics.Raycast (mainTest, out mainHit, 4.0f)) {
-				if (mainHit.collider.gameObject.tag == "Bed") {
-					// Sleeping is allowed from 72000 on or up to 25000, the same marks where
-					// ChangeMusic switches to night and day.
-					if (time >= 72000.0f || time <= 25000.0f) {
-						sleepButton.SetActive (true);
-						noSleepPanel.SetActive (false);
-					} else {
-						noSleepPanel.SetActive(true);
-						sleepButton.SetActive(false);
-					}
+			// Looking at anything but the bed hides both the sleep button and the no-sleep panel.
+			if (Physics.Raycast (mainTest, out mainHit, 4.0f) && mainHit.collider.gameObject.tag == "Bed") {
+				// Sleeping is allowed from 72000 on or up to 25000, the same marks where
+				// ChangeMusic switches to night and day.
+				if (time >= 72000.0f || time <= 25000.0f) {
+					sleepButton.SetActive (true);
+					noSleepPanel.SetActive (false);
+				} else {
+					noSleepPanel.SetActive(true);
+					sleepButton.SetActive(false);
 				}
 			} else {
 				noSleepPanel.SetActive(false);
@@ -85,8 +84,7 @@ public class DayNightCycle : MonoBehaviour {
 		if (time < 43200.0f) {
 			intensity = 1 - ((43200.0f - time) / 43200.0f);
 		} else {
-			// Past noon this works out to time / 43200: 1.0 at noon and 2.0 at 86400, so after
-			// midday the intensity keeps rising instead of falling.
+			// Past noon this works out to 2 - time / 43200: 1.0 at noon, falling to 0 at 86400.
 			intensity = 1 - ((43200.0f - time) / 43200.0f) * -1;
 		}
 		sun.intensity = intensity;
