@@ -13,8 +13,8 @@ namespace RENNOTIA
         bool testAdShowing;
 
         /// <summary>
-        /// The getter creates a bare Advertisement when none exists. Its Awake then runs Initialize
-        /// with no AdvertisementSO assigned.
+        /// The getter creates a bare Advertisement when none exists. Its Awake then runs Initialize,
+        /// which gives it the default AdvertisementSO (test mode).
         /// </summary>
         public static Advertisement Instance
         {
@@ -55,6 +55,11 @@ namespace RENNOTIA
             DontDestroyOnLoad(gameObject);
 
             Debug.LogWarning("<color=green>RENNOTIA::Advertisement::Initialize()</color>");
+
+            if (ads == null)
+            {
+                ads = ScriptableObject.CreateInstance<AdvertisementSO>();
+            }
 
             // Test mode never initializes the ads SDK, so ShowAd and ShowRewardedAd only set
             // testAdShowing.
