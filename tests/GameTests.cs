@@ -130,7 +130,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void LootBoxShowsItsSlotsAndIsTaken()
+    public void LootBoxShowsItsSlotsAndIsTakenOnce()
     {
         NewGame();
         BoxScript box = Get<BoxScript>("HugeBox");
@@ -143,7 +143,11 @@ public class GameTests : IDisposable
             Assert.Equal(box.nums[i] > 0, Get<Text>("SlotNum" + i).enabled);
             if (box.nums[i] > 0) Assert.Equal(box.nums[i].ToString(), Text("SlotNum" + i));
         }
-        Run("click BoxSystem AddBlocks", "click BoxSystem CloseBox");
+        // Closed untaken, then opened at no box: the hidden slots give nothing.
+        Run("click BoxSystem CloseBox", "goto Door", "click BoxSystem OpenVisibleBox", "click BoxSystem AddBlocks");
+        Assert.Equal(new int[5], Blocks());
+        // Taken after turning away: the box that was opened is emptied all the same.
+        Run("goto HugeBox", "click BoxSystem OpenVisibleBox", "goto Door", "click BoxSystem AddBlocks", "click BoxSystem CloseBox");
         Assert.Equal(expected, Blocks());
         Assert.All(box.nums, n => Assert.Equal(-1, n));
         Assert.False(Shown("BoxPanel"));
@@ -234,6 +238,12 @@ public class GameTests : IDisposable
         Run("click TestScript Button1", "click CanvasManager OnShop Craft", "click ReceptManager OpenCraftPanel", "click ReceptManager SelectItem 0");
         Assert.False(Get<Button>("CraftButton").interactable);
         Assert.Equal(0.8f, Get<Image>("Icon0").color.r);
+        // A block type in two slots must cover both: five of type 2 are short of 3 + 3.
+        Get<ReceptManager>("ReceptManager").recipe[1] = new Vector3(2, 2, 3);
+        Get<ReceptManager>("ReceptManager").numOfItems[1] = new Vector3(3, 3, 1);
+        Run("click ReceptManager OpenCraftPanel", "click ReceptManager SelectItem 1");
+        Assert.False(Get<Button>("CraftButton").interactable);
+        Assert.Equal(0.8f, Get<Image>("Icon1").color.r);
         Run("click TestScript Button3", "click ReceptManager SelectItem 0");
         Assert.True(Get<Button>("CraftButton").interactable);
         Run("click ReceptManager Craft");
@@ -289,6 +299,9 @@ public class GameTests : IDisposable
         Run("goto Bed", "wait 0.5");
         Assert.True(Shown("NoSleep"));
         Assert.False(Shown("SleepButton"));
+        Run("goto Door", "wait 0.5");
+        Assert.False(Shown("NoSleep"));
+        Run("goto Bed");
         Run("wait 176");
         Assert.False(Shown("NoSleep"));
         Assert.True(Shown("SleepButton"));
