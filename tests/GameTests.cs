@@ -301,8 +301,7 @@ public class GameTests : IDisposable
         Assert.False(Shown("SleepButton"));
         Run("goto Door", "wait 0.5");
         Assert.False(Shown("NoSleep"));
-        Run("goto Bed");
-        Run("wait 176");
+        Run("goto Bed", "wait 176");
         Assert.False(Shown("NoSleep"));
         Assert.True(Shown("SleepButton"));
         Assert.Equal(0f, Player.health.CurValue);
