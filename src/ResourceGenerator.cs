@@ -28,7 +28,7 @@ public class ResourceGenerator : MonoBehaviour
                     {
                         countBlocks++;
                         // создание блока
-                        GameObject block = Instantiate(blocks[Random.Range(0, 5)], hit.point + new Vector3(0, -0.1f, 0), Quaternion.Euler(new Vector3(-90, 0, 0))) as GameObject;
+                        GameObject block = Instantiate(blocks[Random.Range(0, 5)], hit.point + new Vector3(0, -0.1f, 0), Quaternion.Euler(new Vector3(-90, 0, 0)));
                         block.transform.SetParent(resources.transform);
                     }
                 }
