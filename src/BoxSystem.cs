@@ -19,7 +19,7 @@ public class BoxSystem : MonoBehaviour {
     {
         // Scatters 20 boxes by dropping rays onto random points within x -400..80 and z -400..200.
         int boxes = 0;
-        GameObject temp = new GameObject("boxes");
+        GameObject boxParent = new GameObject("boxes");
 
         // Loops until 20 rays hit the "Map" tag. A scene with no Map surface in that area never
         // leaves this loop.
@@ -32,7 +32,7 @@ public class BoxSystem : MonoBehaviour {
                 // Boxes are lifted half a unit above the hit point so they rest on the surface
                 // rather than halfway into it.
                 GameObject boxInst = Instantiate(box, hit.point + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
-                boxInst.transform.SetParent(temp.transform);                
+                boxInst.transform.SetParent(boxParent.transform);                
             }            
         }        
     }
@@ -87,12 +87,10 @@ public class BoxSystem : MonoBehaviour {
         // Empties the box that was opened, even if the player has turned away from it since.
         if (openBox != null)
         {
-            BoxScript bs = openBox;
-
             for (int i = 0; i <= 5; i++)
             {
-                bs.items[i] = -1;
-                bs.nums[i] = -1;
+                openBox.items[i] = -1;
+                openBox.nums[i] = -1;
                 itemsNum[i].text = "0";
                 itemsImg[i].enabled = false;
                 itemsNum[i].enabled = false;
