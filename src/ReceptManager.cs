@@ -56,13 +56,13 @@ public class ReceptManager : MonoBehaviour
         blocksAmountX = (int)numOfItems[numRecipe].x;
         blocksAmountY = (int)numOfItems[numRecipe].y;
         blocksAmountZ = (int)numOfItems[numRecipe].z;
-        int tempX = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].x];
-        int tempY = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].y];
-        int tempZ = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].z];
+        int amountX = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].x];
+        int amountY = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].y];
+        int amountZ = LandscapeSystem.amountBlocks[(int)recipe[numRecipe].z];
         // A block type that fills several slots must cover their costs together: recipe (2,2,3)
         // with costs (3,3,1) needs six blocks of type 2.
-        if (tempX >= Cost(numRecipe, recipe[numRecipe].x) && tempY >= Cost(numRecipe, recipe[numRecipe].y)
-            && tempZ >= Cost(numRecipe, recipe[numRecipe].z))
+        if (amountX >= Cost(numRecipe, recipe[numRecipe].x) && amountY >= Cost(numRecipe, recipe[numRecipe].y)
+            && amountZ >= Cost(numRecipe, recipe[numRecipe].z))
         {
             craftButton.interactable = true;
         }
