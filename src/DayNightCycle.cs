@@ -42,10 +42,10 @@ public class DayNightCycle : MonoBehaviour {
 	public void InteractBed()
 	{
 		if (timer <= 0) {
-			Ray mainTest = mainCamera.ScreenPointToRay (new Vector2 (Screen.width / 2, Screen.height / 2));
-			RaycastHit mainHit;
+			Ray ray = mainCamera.ScreenPointToRay (new Vector2 (Screen.width / 2, Screen.height / 2));
+			RaycastHit hit;
 			// Looking at anything but the bed hides both the sleep button and the no-sleep panel.
-			if (Physics.Raycast (mainTest, out mainHit, 4.0f) && mainHit.collider.gameObject.tag == "Bed") {
+			if (Physics.Raycast (ray, out hit, 4.0f) && hit.collider.gameObject.tag == "Bed") {
 				// Sleeping is allowed from 72000 on or up to 25000, the same marks where
 				// ChangeMusic switches to night and day.
 				if (time >= 72000.0f || time <= 25000.0f) {
@@ -75,8 +75,8 @@ public class DayNightCycle : MonoBehaviour {
 		currentTime = TimeSpan.FromSeconds(time);
 		// Splitting on ':' keeps hours and minutes; when time reaches a full day, TimeSpan prints
 		// as "1.00:00:00", so the hour part would show "1.00".
-		string[] tempTime = currentTime.ToString().Split (':');
-		timeText.text = tempTime [0] + ":" + tempTime [1];
+		string[] timeParts = currentTime.ToString().Split (':');
+		timeText.text = timeParts [0] + ":" + timeParts [1];
 		// Subtracting 27000 puts the sun at zero pitch when time is 27000; one full day (86400)
 		// turns it 360 degrees.
 		sunTransform.rotation = Quaternion.Euler (new Vector3 ((time - 27000) / 86400.0f * 360.0f, 0,0));
